@@ -13,7 +13,7 @@ namespace SimuApp
         private Button SendButton = new Button();
         private Label AckLabel = new Label();
         private Timer ShowTimer = new Timer();
-        private bool PortOpen = false;
+        private bool PortOpen;
 
         [STAThread]
         static void Main()
@@ -30,7 +30,6 @@ namespace SimuApp
             LogBox.Dock = DockStyle.Fill;
             Controls.Add(LogBox);
             Controls.Add(top);
-            Text = "SimuApp";
             OpenButton.Text = "打开串口";
             SendButton.Text = "发送";
 
