@@ -12,21 +12,28 @@ namespace SimuApp
         private string send_str = "";
         private string ack_str = "";
         private bool PortState = false;
+        private Thread mythreadsvrrecv;
 
         public string get_recvdata()
         {
-            string getstr = ack_str;
-            ack_str = "";
+            lock (this)
+            {
+                string getstr = ack_str;
+                ack_str = "";
 
-            return getstr;
+                return getstr;
+            }
         }
 
         public string Get_Display_Recv()
         {
-            string getstr = recv_str;
-            recv_str = "";
+            lock (this)
+            {
+                string getstr = recv_str;
+                recv_str = "";
 
-            return getstr;
+                return getstr;
+            }
         }
 
         public string Get_Display_Send()
@@ -73,7 +80,8 @@ namespace SimuApp
         {
             while (this.PortState)
             {
-                CommRecv();
+                lock (this)
+                    CommRecv();
                 Thread.Sleep(100);
             }
         }
@@ -94,7 +102,7 @@ namespace SimuApp
             }
 
             PortState = true;
-            Thread mythreadsvrrecv = new Thread(new ThreadStart(CommRun));
+            mythreadsvrrecv = new Thread(new ThreadStart(CommRun));
             mythreadsvrrecv.Start();
 
             return true;
@@ -103,6 +111,7 @@ namespace SimuApp
         public void CommSVRStop()
         {
             this.PortState = false;
+            this.mythreadsvrrecv?.Join();
             this.ComPort.Close();
 
         }
