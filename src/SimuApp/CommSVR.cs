@@ -12,7 +12,7 @@ namespace SimuApp
         private string send_str = "";
         private string ack_str = "";
         private bool PortState = false;
-        private Thread mythreadsvrrecv;
+        private Thread RecvThread;
 
         public string get_recvdata()
         {
@@ -102,8 +102,8 @@ namespace SimuApp
             }
 
             PortState = true;
-            mythreadsvrrecv = new Thread(new ThreadStart(CommRun));
-            mythreadsvrrecv.Start();
+            RecvThread = new Thread(new ThreadStart(CommRun));
+            RecvThread.Start();
 
             return true;
         }
@@ -111,7 +111,7 @@ namespace SimuApp
         public void CommSVRStop()
         {
             this.PortState = false;
-            this.mythreadsvrrecv?.Join();
+            this.RecvThread?.Join();
             this.ComPort.Close();
 
         }
