@@ -56,7 +56,7 @@ namespace SimuApp
                 ComPort.Read(rcvdata, 0, iRecvCount);
                 for (int i = 0; i < iRecvCount; i++)
                 {
-                    inputstr = inputstr + Convert.ToChar(rcvdata[i]).ToString();
+                    inputstr = inputstr + Convert.ToChar(rcvdata[i]);
                 }
                 recv_str += inputstr;
                 ack_str += inputstr;
@@ -102,7 +102,7 @@ namespace SimuApp
             }
 
             PortState = true;
-            RecvThread = new Thread(new ThreadStart(CommRun));
+            RecvThread = new Thread(CommRun);
             RecvThread.Start();
 
             return true;
